@@ -1,0 +1,10 @@
+namespace GoogleMobileAds.Api
+{
+    using System;
+    using UnityEngine;
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+}
