@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using GoogleMobileAds.Api;
 using UnityEngine.Advertisements;
-using DG.Tweening;
 
 /// <summary>
 /// Garage screen: shows one car at a time from ItemSwipe, with its stats and price, and handles
