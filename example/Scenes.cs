@@ -102,7 +102,7 @@ public static class Scenes
         var store = Make<StoreManager>("Garage");
         var garage = store.gameObject;
         store.BtnClickSound = garage.AddComponent<AudioSource>();
-        store.ItemSwipe = new[] { Make("Hatchback", garage), Make("Sedan", garage), Make("Sports Car", garage) };
+        store.ItemSwipe = new[] { Make("Hatchback", garage, false), Make("Sedan", garage, false), Make("Sports Car", garage, false) };
         store.SpeedValue = new[] { 0.4f, 0.6f, 0.9f };
         store.BrakeValue = new[] { 0.5f, 0.6f, 0.8f };
         store.SuspensionValue = new[] { 0.3f, 0.7f, 0.6f };
