@@ -72,7 +72,7 @@ public static class Program
             {
                 Press(actions[next++], ui.gameObject, game.gameObject);
             }
-            else if (next == actions.Length && frame > 0 && !game.HelpPanel.activeSelf && (driven += Time.deltaTime) >= Scenes.LegTime)
+            else if (next == actions.Length && !game.HelpPanel.activeSelf && (driven += Time.deltaTime) >= Scenes.LegTime)
             {
                 driven = 0;
                 if (passed < game.CheckPointCounter)
