@@ -37,7 +37,7 @@ public class UIController : MonoBehaviour
     void Update()
     {
         // The isPause check stops Escape from reopening the exit panel while a menu is already up.
-        // No clears it but does not restore timeScale.
+        // No clears it and restores timeScale.
         if (Input.GetKeyDown(KeyCode.Escape) && isPause == false)
         {
             Time.timeScale = 0f;
@@ -166,6 +166,7 @@ public class UIController : MonoBehaviour
     }
     public void No()
     {
+        Time.timeScale = 1f;
         ButtonClick();
         isPause = false;
         ExitPanel.SetActive(false);

@@ -55,6 +55,7 @@ public class MenuTests : EngineTest
         Assert.False(ui.GamePlayUI.activeSelf || game.BgSounds.isPlaying);
         Assert.Equal(0, Time.timeScale);
         ui.No();
+        Assert.Equal(1, Time.timeScale);
         Assert.False(ui.ExitPanel.activeSelf || Application.hasQuit);
         Assert.True(ui.GamePlayUI.activeSelf);
         ui.Yes();
