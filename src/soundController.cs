@@ -5,8 +5,8 @@ public class soundController : MonoBehaviour {
 	private AudioSource audioSource;
 	private AudioSource[] allAudioSources;
 	void OnEnable () {
+		audioSource = GetComponent<AudioSource> ();
 		if (PlayerPrefs.GetInt ("Sound") == 1) {
-			audioSource = GetComponent<AudioSource> ();
 			audioSource.Play ();
 		}
 	}
@@ -19,7 +19,7 @@ public class soundController : MonoBehaviour {
 	{
 		allAudioSources = FindObjectsOfType (typeof(AudioSource)) as AudioSource[];
 		foreach (AudioSource audioS in allAudioSources) {
-			audioS.Stop ();
+			audioS.Pause ();
 		}
 		Debug.Log ("Audio Pause");
 	}

@@ -291,20 +291,30 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		public bool isPlaying { get; private set; }
+		bool paused;
 
 		public void Play()
 		{
 			isPlaying = true;
+			paused = false;
 		}
 
 		public void Stop()
 		{
+			isPlaying = paused = false;
+		}
+
+		public void Pause()
+		{
+			paused |= isPlaying;
 			isPlaying = false;
 		}
 
-		// Resumes paused playback only, and nothing here pauses one: a stopped source stays stopped.
+		// Resumes paused playback only: a stopped source stays stopped.
 		public void UnPause()
 		{
+			isPlaying |= paused;
+			paused = false;
 		}
 	}
 

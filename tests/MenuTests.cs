@@ -32,6 +32,7 @@ public class MenuTests : EngineTest
         Assert.False(ui.PausePanel.activeSelf);
         Assert.True(ui.GamePlayUI.activeSelf);
         Assert.Contains("Audio Resume", Log);
+        Assert.True(music.isPlaying);
         ui.Pause();
         Assert.Equal(2, Count("AdMob interstitial shown"));
         ui.Resume();
