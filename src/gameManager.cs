@@ -195,7 +195,7 @@ public class gameManager : MonoBehaviour
     public void CalculateScore(int counter)
     {
 		gameScore += counter;
-		PlayerPrefs.SetInt ("Cash", (PlayerPrefs.GetInt("Cash")+gameScore));
+		PlayerPrefs.SetInt ("Cash", (PlayerPrefs.GetInt("Cash")+counter));
 
         if(gameScorer)
         gameScorer.text = gameScore.ToString();

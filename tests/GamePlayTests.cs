@@ -130,7 +130,7 @@ public class GamePlayTests : EngineTest
         game.CalculateScore(50);
         game.CalculateScore(20);
         Assert.Equal(70, game.gameScore);
-        Assert.Equal(100 + 50 + 70, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal(100 + 50 + 20, PlayerPrefs.GetInt("Cash"));
         Assert.Equal("70", game.gameScorer.text);
     }
 
