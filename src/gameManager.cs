@@ -59,7 +59,7 @@ public class gameManager : MonoBehaviour
         }
 
         PlayerPositionsContainer = GameObject.FindGameObjectWithTag("Position").transform;
-        PlayerPositions = new Transform[LevelContainer.transform.childCount];
+        PlayerPositions = new Transform[PlayerPositionsContainer.transform.childCount];
         for (int i = 0; i < PlayerPositions.Length; i++)
         {
             PlayerPositions[i] = PlayerPositionsContainer.transform.GetChild(i);
