@@ -67,8 +67,7 @@ public class StoreManager : MonoBehaviour
 			}
 		}
 
-		// An unowned car leaves the buttons as they were, and ItemPrice is not set here. Buy then
-		// compares cash against whatever ItemPrice held before, until Next or Previous is pressed.
+		// An unowned car shows the buy button and sets ItemPrice, the amount Buy checks.
 		if (PlayerPrefs.GetInt ("BuyOpponent_" + arrayIndex) == 1)
 		{
 			if (PlayerPrefs.GetInt ("EquipedCar") == arrayIndex)
@@ -86,7 +85,10 @@ public class StoreManager : MonoBehaviour
 		} 
 		else
 		{
-			
+			ItemPrice = ItemPrices [arrayIndex];
+			buy_button.SetActive (true);
+			select_button.SetActive (false);
+			selected_button.SetActive (false);
 		}
 
 		// The arrows are hidden at both ends of the list, so arrayIndex stays within 0 to
