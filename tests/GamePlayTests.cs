@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// J1 to J8: the level's gameManager, Parking and rotation in the example's GamePlay scene.
+// The level's gameManager, Parking and rotation in the example's GamePlay scene.
 public class GamePlayTests : EngineTest
 {
     gameManager game;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J15 to J18: StoreManager in the example's Garage scene, with 5000 cash and the first car owned.
+// StoreManager in the example's Garage scene, with 5000 cash and the first car owned.
 public class GarageTests : EngineTest
 {
     readonly StoreManager store;

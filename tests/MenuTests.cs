@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J9 to J14: UIController and soundController in the example's GamePlay scene.
+// UIController and soundController in the example's GamePlay scene.
 public class MenuTests : EngineTest
 {
     readonly gameManager game;

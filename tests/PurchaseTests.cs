@@ -2,7 +2,7 @@ using Sdkbox;
 using UnityEngine;
 using Xunit;
 
-// J19 and J20: IAPHandler with the Sdkbox IAP stand-in in the example's shop scene.
+// IAPHandler with the Sdkbox IAP stand-in in the example's shop scene.
 public class PurchaseTests : EngineTest
 {
     [Fact]
